@@ -41,6 +41,16 @@ namespace MTEngine
         public bool GetTransByWebBrowser;
 
         /// <summary>
+        /// web api翻译网址 {0}源语言 {1}目的语言 {2}源文本
+        /// </summary>
+        public string webApiUrl = "https://translate.google.cn/translate_a/single?client=gtx&dt=t&dj=1&ie=UTF-8&sl={0}&tl={1}&q={2}";
+
+        /// <summary>
+        /// HttpWebRequest方式翻译网址
+        /// </summary>
+        public string webRequestUrl = "http://translate.google.cn/#";
+
+        /// <summary>
         ///  初始化该对象 
         /// 建议程序开始或加载时运行一次
         /// </summary>
@@ -199,7 +209,7 @@ namespace MTEngine
 			string resultText = text;        
 
 			//谷歌翻译网址	
-			string url = "http://translate.google.cn/#";
+			string url = webRequestUrl;
 			string content = "hl=en&sl={0}&tl={1}&text={2}";
 			content = string.Format(content,sLan,tLan,HttpUtility.UrlEncode(text,Encoding.UTF8));
             HttpWebRequest httpwebrequest = null;
@@ -584,7 +594,7 @@ namespace MTEngine
             try
             {
                 //谷歌翻译网址
-                url = string.Format("https://translate.google.cn/translate_a/single?client=gtx&dt=t&dj=1&ie=UTF-8&sl={0}&tl={1}&q={2}", sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
+                url = string.Format(webApiUrl, sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
 
                 WebRequest req = WebRequest.Create(url);
                 req.Credentials = CredentialCache.DefaultCredentials;

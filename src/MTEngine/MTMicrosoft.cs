@@ -40,6 +40,11 @@ namespace MTEngine
         public bool GetTransByWebBrowser;
 
         /// <summary>
+        /// HttpWebRequest方式翻译网址
+        /// </summary>
+        public string webRequestUrl = "http://api.microsofttranslator.com/v2/Http.svc/Translate?appId=YOUR_APP_ID&";
+
+        /// <summary>
         /// 初始化该对象 
         /// 建议程序开始或加载时运行一次
         /// </summary>
@@ -143,7 +148,7 @@ namespace MTEngine
             Application.DoEvents();
             //----------------------
 
-            string url = "http://api.microsofttranslator.com/v2/Http.svc/Translate?appId=YOUR_APP_ID&";
+            string url = webRequestUrl;
             string postStr = "from={0}&to={1}&text={2}";
             postStr = string.Format(postStr, sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
             url += postStr;

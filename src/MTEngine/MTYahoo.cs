@@ -40,6 +40,16 @@ namespace MTEngine
         public bool GetTransByWebBrowser;
 
         /// <summary>
+        /// web api翻译网址 {0}源语言 {1}目的语言 {2}源文本
+        /// </summary>
+        public string webApiUrl = "https://fanyi.youdao.com/translate?&doctype=json&type={0}2{1}&i={2}";
+
+        /// <summary>
+        /// HttpWebRequest方式翻译网址
+        /// </summary>
+        public string webRequestUrl = "http://fanyi.cn.yahoo.com/translate_txt?";
+
+        /// <summary>
         /// 初始化该对象 	建议程序开始或加载时运行一次
         /// </summary>
         public void Init()
@@ -142,7 +152,7 @@ namespace MTEngine
             string resultText = text;
             
             //yahoo翻译网址
-            string url = "http://fanyi.cn.yahoo.com/translate_txt?";
+            string url = webRequestUrl;
             //参数  "lp=EN_ZH&trtext=test"
             string content = "lp={0}_{1}&trtext={2}";
             content = string.Format(content, sLan, tLan, text);
@@ -484,7 +494,7 @@ namespace MTEngine
             try
             {
                 //有道翻译网址
-                url = string.Format("https://fanyi.youdao.com/translate?&doctype=json&type={0}2{1}&i={2}", sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
+                url = string.Format(webApiUrl, sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
 
                 WebRequest req = WebRequest.Create(url);
                 req.Credentials = CredentialCache.DefaultCredentials;
