@@ -5,6 +5,7 @@ using System.IO;
 using System.Web;                 // For HttpUtility.UrlEncode method
 using System.Windows.Forms;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 namespace MTEngine
 {
@@ -38,6 +39,11 @@ namespace MTEngine
         /// 是否web浏览组件方式获得翻译结果
         /// </summary>
         public bool GetTransByWebBrowser;
+
+        /// <summary>
+        /// web api翻译网址 {0}源语言 {1}目的语言 {2}源文本
+        /// </summary>
+        public string webApiUrl = "http://api.microsofttranslator.com/v2/Ajax.svc/Translate?appId=YOUR_APP_ID&from={0}&to={1}&text={2}";
 
         /// <summary>
         /// HttpWebRequest方式翻译网址
@@ -313,6 +319,33 @@ namespace MTEngine
                 return translation;
             }
 
+            //<div id=OutputText ...>Machine translation engine based on ...</div>
+
+            try
+            {
+                int startindex = 1; //len('>') = 1
+                int curindex = 0;
+                int endindex = 1;
+                curindex = rText.IndexOf("id=OutputText");
+                if (curindex < 0)//没有找到 直接返回原文本
+                {
+                    return translation;
+                }
+                curindex = rText.IndexOf(">", curindex + 12);
+                endindex = rText.IndexOf("</", curindex + startindex);
+                if ((endindex - curindex > startindex) & (curindex >= 0) & (endindex > 0))
+                {
+                    translation = rText.Substring(curindex + startindex, endindex - curindex - startindex);
+                }
+                if (translation.Trim().ToLower().StartsWith("<span"))
+                {
+                    //根据>抽取结果 如<span....>截取后为其后的目的文本
+                    translation = Share.Get2String(translation, '>');
+                }
+            }
+            catch
+            {
+            }
             return translation;
         }
 
@@ -417,7 +450,86 @@ namespace MTEngine
             {
                 return text;
             }
-            return text;
+
+            if (timeout <= 0)
+            {
+                timeout = 5000;
+            }
+
+
+            if (sLan == null | tLan == null | text == null)
+            {
+                return "";
+            }
+            if (sLan.Length < 1 | tLan.Length < 1 | text.Length < 1)
+            {
+                return text;
+            }
+
+            //返回文本
+            string resultText = text;
+            HttpWebResponse resp = null;
+            Stream stream = null;
+            StreamReader sr = null;
+            string url = "";
+            try
+            {
+                //微软翻译网址
+                url = string.Format(webApiUrl, sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
+
+                WebRequest req = WebRequest.Create(url);
+                req.Credentials = CredentialCache.DefaultCredentials;
+                req.Timeout = timeout;
+                resp = (HttpWebResponse)req.GetResponse();
+                stream = resp.GetResponseStream();
+                sr = new StreamReader(stream);
+                string result = sr.ReadToEnd();
+                resultText = GetResultFromJson(result);
+            }
+            catch
+            {
+
+            }
+            finally
+            {
+                try
+                {
+                    if (sr != null)
+                    {
+                        sr.Close();
+                    }
+                }
+                catch
+                {
+
+                }
+                try
+                {
+                    if (stream != null)
+                    {
+                        stream.Close();
+                    }
+                }
+                catch
+                {
+                }
+                try
+                {
+                    if (resp != null)
+                    {
+                        resp.Close();
+                    }
+                }
+                catch
+                {
+
+                }
+            }
+            if (resultText == "")
+            {
+                resultText = text;
+            }
+            return resultText;
         }
 
         /// <summary>
@@ -427,7 +539,21 @@ namespace MTEngine
         /// <returns></returns>
         public string GetResultFromJson(string text)
         {
-            return text;
+            string result = "";
+            try
+            {
+                //使用Newtonsoft.Json解析Json字符串
+                JToken jsonToken = JToken.Parse(text);
+                if (jsonToken.Type == JTokenType.String)
+                {
+                    result = (string)jsonToken;
+                }
+            }
+            catch (Exception err)
+            {
+                err.Message.ToString();
+            }
+            return result;
         }
 
         /// <summary>

@@ -53,6 +53,7 @@ namespace MTEngine.Tests
             engine.mtGoogle.webRequestUrl = PointAt(engine.mtGoogle.webRequestUrl, address);
             engine.mtYahoo.webApiUrl = PointAt(engine.mtYahoo.webApiUrl, address);
             engine.mtYahoo.webRequestUrl = PointAt(engine.mtYahoo.webRequestUrl, address);
+            engine.mtMicrosoft.webApiUrl = PointAt(engine.mtMicrosoft.webApiUrl, address);
             engine.mtMicrosoft.webRequestUrl = PointAt(engine.mtMicrosoft.webRequestUrl, address);
             return engine;
         }

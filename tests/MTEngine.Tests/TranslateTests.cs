@@ -21,6 +21,18 @@ namespace MTEngine.Tests
             Assert.Equal("你好世界. 这是一个测试.", engine.TranslateText(English, "en", "zh-cn", "google"));
         }
 
+        [Fact]
+        public void MicrosoftTranslatesThroughWebApi()
+        {
+            Assert.Equal("你好世界. 这是一个测试.", engine.TranslateText(English, "en", "zh-chs", "microsoft"));
+        }
+
+        [Fact]
+        public void MicrosoftWebRequestReturnsRequestAddress()
+        {
+            Assert.Equal(engine.mtMicrosoft.webRequestUrl + "from=en&to=zh-chs&text=Hello+world.+This+is+a+test.", engine.mtMicrosoft.TranslateTextByWebRequest(engine.user, English, "en", "zh-chs", 0, engine.checkstring));
+        }
+
         [Theory]
         [InlineData(English, "EN", "ZH_CN", "你好世界.这是一个测试.")]
         [InlineData("你好世界。这是一个测试。", "ZH_CN", "EN", "hello world。 this is a test。")]
@@ -58,6 +70,7 @@ namespace MTEngine.Tests
         [Theory]
         [InlineData("google")]
         [InlineData("yahoo")]
+        [InlineData("microsoft")]
         public void EmptyTextComesBackAndNullLanguageGivesEmpty(string name)
         {
             Assert.Equal("", engine.TranslateText("", "en", "zh-cn", name));
@@ -67,6 +80,7 @@ namespace MTEngine.Tests
         [Theory]
         [InlineData("google")]
         [InlineData("yahoo")]
+        [InlineData("microsoft")]
         public void UnreachableServerGivesTextBack(string name)
         {
             global::MTEngine.MTEngine closed = TranslateServerFixture.NewEngine("http://127.0.0.1:" + TranslateServerFixture.FreePort());
@@ -78,6 +92,7 @@ namespace MTEngine.Tests
         {
             Assert.Equal("你好世界.", engine.mtGoogle.GetTranslationFromResult2("<DIV><SPAN id=result_box class=long_text><SPAN title=\"Hello world.\">你好世界.</SPAN></SPAN></DIV>"));
             Assert.Equal("你好世界.", engine.mtYahoo.GetTranslationFromResult2("<DIV id=pd dir=ltr>你好世界.\n</DIV>"));
+            Assert.Equal("你好世界.", engine.mtMicrosoft.GetTranslationFromResult2("<DIV id=OutputText dir=ltr><SPAN>你好世界.</SPAN></DIV>"));
         }
     }
 }
