@@ -383,7 +383,7 @@ namespace MTEngine
                                         "8|it=意大利语",
                                         "-1|iw=希伯来语",
                                         "12|pl=波兰语",
-			 							"101|zh-cht中文(繁体)"};
+			 							"101|zh-cht=中文(繁体)"};
         /// <summary>
         /// 语言名称英文列表
         /// </summary>

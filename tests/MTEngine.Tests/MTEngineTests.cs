@@ -22,5 +22,24 @@ namespace MTEngine.Tests
             engine.Destroy();
             Assert.False(engine.inited);
         }
+
+        [Theory]
+        [InlineData("1", "google", "en")]
+        [InlineData("101", "google", "zh-tw")]
+        [InlineData("13", "google", "no")]
+        [InlineData("1", "yahoo", "EN")]
+        [InlineData("101", "yahoo", "zt")]
+        [InlineData("1", "microsoft", "en")]
+        [InlineData("101", "microsoft", "zh-cht")]
+        [InlineData("1", "", "EN")]
+        [InlineData("999", "google", "999")]
+        [InlineData(null, "google", "")]
+        public void GetLanNameByLanNumGivesEngineCode(string lanNum, string name, string expected)
+        {
+            global::MTEngine.MTEngine engine = new global::MTEngine.MTEngine();
+            engine.Init();
+            engine.defaultEengine = "yahoo";
+            Assert.Equal(expected, engine.GetLanNameByLanNum(lanNum, name));
+        }
     }
 }
