@@ -33,14 +33,6 @@ namespace MTEngine.Tests
         }
 
         /// <summary>
-        /// 把网址的主机换成address 保留路径和查询
-        /// </summary>
-        public static string PointAt(string url, string address)
-        {
-            return address + url.Substring(url.IndexOf('/', url.IndexOf("//") + 2));
-        }
-
-        /// <summary>
         /// 初始化的MTEngine 用户与验证码为CheckUser接受的一对 各引擎网址指向address
         /// </summary>
         public static global::MTEngine.MTEngine NewEngine(string address)
@@ -49,12 +41,7 @@ namespace MTEngine.Tests
             engine.Init();
             engine.user = "abc";
             engine.checkstring = "123456";
-            engine.mtGoogle.webApiUrl = PointAt(engine.mtGoogle.webApiUrl, address);
-            engine.mtGoogle.webRequestUrl = PointAt(engine.mtGoogle.webRequestUrl, address);
-            engine.mtYahoo.webApiUrl = PointAt(engine.mtYahoo.webApiUrl, address);
-            engine.mtYahoo.webRequestUrl = PointAt(engine.mtYahoo.webRequestUrl, address);
-            engine.mtMicrosoft.webApiUrl = PointAt(engine.mtMicrosoft.webApiUrl, address);
-            engine.mtMicrosoft.webRequestUrl = PointAt(engine.mtMicrosoft.webRequestUrl, address);
+            MTEngineExample.Program.PointAt(engine, address);
             return engine;
         }
 
