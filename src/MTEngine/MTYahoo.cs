@@ -155,7 +155,7 @@ namespace MTEngine
             string url = webRequestUrl;
             //参数  "lp=EN_ZH&trtext=test"
             string content = "lp={0}_{1}&trtext={2}";
-            content = string.Format(content, sLan, tLan, text);
+            content = string.Format(content, sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
             url += content;
             HttpWebRequest httpwebrequest = null;
             try
@@ -254,7 +254,7 @@ namespace MTEngine
             //----------------------
             string url = "http://fanyi.cn.yahoo.com/translate_txt?";
             string postStr = "lp={0}_{1}&trtext={2}";
-            postStr = string.Format(postStr, sLan, tLan, text);
+            postStr = string.Format(postStr, sLan, tLan, HttpUtility.UrlEncode(text, Encoding.UTF8));
             try
             {
                 webBrowser.NavFinished = false;
@@ -366,7 +366,7 @@ namespace MTEngine
                 endindex = rText.IndexOf("</", curindex + startindex);
                 if ((endindex - curindex > startindex) & (curindex >= 0) & (endindex > 0))
                 {
-                    translation = rText.Substring(curindex + startindex, (endindex - curindex - startindex) - 1);
+                    translation = rText.Substring(curindex + startindex, endindex - curindex - startindex);
                 }
             }
             catch

@@ -1,3 +1,4 @@
+using System.Threading;
 using Xunit;
 
 namespace MTEngine.Tests
@@ -30,6 +31,8 @@ namespace MTEngine.Tests
         [Fact]
         public void MicrosoftWebRequestReturnsRequestAddress()
         {
+            //Mono的HttpWebRequest分块写入会等待投递到本线程WinForms同步上下文的续延 没有消息循环时挂起
+            SynchronizationContext.SetSynchronizationContext(null);
             Assert.Equal(engine.mtMicrosoft.webRequestUrl + "from=en&to=zh-chs&text=Hello+world.+This+is+a+test.", engine.mtMicrosoft.TranslateTextByWebRequest(engine.user, English, "en", "zh-chs", 0, engine.checkstring));
         }
 
@@ -56,6 +59,7 @@ namespace MTEngine.Tests
         {
             Assert.Equal("你好世界. 这是一个测试.", engine.mtGoogle.TranslateTextByWebRequest(engine.user, English, "en", "zh-cn", 0, engine.checkstring));
             Assert.Equal("你好世界. 这是一个测试.", engine.mtYahoo.TranslateTextByWebRequest(engine.user, English, "EN", "ZH_CN", 0, engine.checkstring));
+            Assert.Equal("你好世界 & 好早上.", engine.mtYahoo.TranslateTextByWebRequest(engine.user, "Hello world & good morning.", "EN", "ZH_CN", 0, engine.checkstring));
         }
 
         [Theory]
@@ -91,7 +95,8 @@ namespace MTEngine.Tests
         public void BrowserParsersReadDomHtml()
         {
             Assert.Equal("你好世界.", engine.mtGoogle.GetTranslationFromResult2("<DIV><SPAN id=result_box class=long_text><SPAN title=\"Hello world.\">你好世界.</SPAN></SPAN></DIV>"));
-            Assert.Equal("你好世界.", engine.mtYahoo.GetTranslationFromResult2("<DIV id=pd dir=ltr>你好世界.\n</DIV>"));
+            Assert.Equal("你好世界.", engine.mtYahoo.GetTranslationFromResult2("<DIV id=pd dir=ltr>你好世界.</DIV>"));
+            Assert.Equal("次", engine.mtYahoo.GetTranslationFromResult2("<DIV id=pd dir=ltr>次</DIV>"));
             Assert.Equal("你好世界.", engine.mtMicrosoft.GetTranslationFromResult2("<DIV id=OutputText dir=ltr><SPAN>你好世界.</SPAN></DIV>"));
         }
     }
