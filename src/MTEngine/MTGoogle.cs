@@ -670,7 +670,7 @@ namespace MTEngine
             string endstr = "\",";
             int fromindex = text.IndexOf(indexstr);
             int toindex = text.IndexOf(endstr);
-            int len = 9;//\"trans\":\"
+            int len = indexstr.Length;
 
             if ((fromindex < toindex) & (fromindex >= 0))
             {
