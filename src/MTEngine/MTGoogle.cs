@@ -254,13 +254,12 @@ namespace MTEngine
 			}
             //返回翻译结果
             Application.DoEvents();
-            string result = htmlText;
-            if (result.Length < 1)
+            if (htmlText.Length < 1)
             {
                 return resultText;//false
             }
 
-            resultText = GetTranslationFromResult(result);
+            resultText = GetTranslationFromResult(htmlText);
             
             if (resultText.Length < 1)
             {
@@ -603,10 +602,9 @@ namespace MTEngine
                 stream = resp.GetResponseStream();
                 sr = new StreamReader(stream);
                 string result = sr.ReadToEnd();
-                string jsontext = result;
                 try
                 {
-                    resultText = GetResultFromJson2(jsontext);
+                    resultText = GetResultFromJson2(result);
                 }
                 catch (Exception)
                 {

@@ -198,13 +198,12 @@ namespace MTEngine
             }
             //返回翻译结果
             Application.DoEvents();
-            string result = htmlText;
-            if (result.Length < 1)
+            if (htmlText.Length < 1)
             {
                 return resultText;//false
             }
 
-            resultText = GetTranslationFromResult(result);
+            resultText = GetTranslationFromResult(htmlText);
             
             if (resultText.Length < 1)
             {
@@ -503,10 +502,9 @@ namespace MTEngine
                 stream = resp.GetResponseStream();
                 sr = new StreamReader(stream);
                 string result = sr.ReadToEnd();
-                string jsontext = result;
                 try
                 {
-                    resultText = GetResultFromJson(jsontext, tLan);
+                    resultText = GetResultFromJson(result, tLan);
                 }
                 catch
                 {
